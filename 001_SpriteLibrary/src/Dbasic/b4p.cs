@@ -56,11 +56,11 @@ namespace Dbasic
 				timeFormat = "HH:mm";
 				tdRunning = Thread.CurrentThread;
 				b4pdir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-				// CodeBase is a URI; removing the 6-character "file:\" prefix gives a plain
-				// directory. When it is not a file path, cPPC is set to "true".
-				if (b4pdir.StartsWith("file:\\"))
+				// CodeBase is a URI; removing its "file:" prefix, and the "\" after it on Windows,
+				// gives a plain directory. When it is not a file path, cPPC is set to "true".
+				if (b4pdir.StartsWith("file:" + Path.DirectorySeparatorChar))
 				{
-					b4pdir = b4pdir.Remove(0, 6);
+					b4pdir = b4pdir.Remove(0, 5).TrimStart('\\');
 					if (Environment.OSVersion.Platform != PlatformID.WinCE)
 						cPPC = "false";
 					else

@@ -268,7 +268,7 @@ namespace SpriteLibrary
         public void DrawBackgroundImage(string sFilename)
         {
             Bitmap bmp = null;
-            bmp = new Bitmap(sFilename);
+            bmp = new Bitmap(sFilename.Replace('\\', System.IO.Path.DirectorySeparatorChar));
             this.DrawBackgroundImage(bmp);
         }
 

@@ -206,7 +206,7 @@ namespace SpriteLibrary
         public void Load(string sFileName, int iFrameCount, int iFrameWidth, int iFrameHeight, int iFramesPerRow)
         {
             Bitmap BM = null;
-            BM = new Bitmap(sFileName);
+            BM = new Bitmap(sFileName.Replace('\\', System.IO.Path.DirectorySeparatorChar));
             Load(BM, iFrameCount, iFrameWidth, iFrameHeight, iFramesPerRow);
         }
 
