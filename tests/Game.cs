@@ -27,10 +27,20 @@ namespace Tests
 			start.Tick += (s, e) =>
 			{
 				start.Stop();
+				Form box = OpenMessageBox();
+				if (box != null)
+				{
+					// An error box before the message loop: the test fails once the program runs on.
+					failure = ExceptionDispatchInfo.Capture(new Exception(Get<string>(box, "msgbox_text")));
+					box.Close();
+					start.Start();
+					return;
+				}
 				try
 				{
 					program = Get<b4p>(Application.OpenForms.OfType<CEnhancedForm>().First(), "b4p");
-					script(program);
+					if (failure == null)
+						script(program);
 				}
 				catch (Exception ex) { failure = ExceptionDispatchInfo.Capture(ex); }
 				foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
@@ -40,6 +50,7 @@ namespace Tests
 			typeof(b4p).GetMethod("Main", Any).Invoke(null, new object[] { new string[0] });
 			start.Dispose();
 			failure?.Throw();
+			Assert.NotNull(program);
 			return program;
 		}
 
@@ -53,7 +64,7 @@ namespace Tests
 			Timer answer = new Timer { Interval = 10 };
 			answer.Tick += (s, e) =>
 			{
-				Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+				Form box = OpenMessageBox();
 				if (box == null)
 					return;
 				answer.Stop();
@@ -65,6 +76,8 @@ namespace Tests
 			answer.Dispose();
 			return text;
 		}
+
+		static Form OpenMessageBox() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
 
 		public static T Get<T>(object obj, string field) => (T)obj.GetType().GetField(field, Any).GetValue(obj);
 		public static void Set(object obj, string field, object value) => obj.GetType().GetField(field, Any).SetValue(obj, value);
