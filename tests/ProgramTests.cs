@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Dbasic;
@@ -58,6 +59,10 @@ namespace Tests
 			{
 				CEnhancedForm form = Get<CEnhancedForm>(p, "__main_form1");
 				Assert.Same(form, p.mainForm);
+				Assert.Equal(Path.GetDirectoryName(typeof(b4p).Assembly.Location), p.b4pdir);
+				Assert.Equal("false", b4p.cPPC);
+				for (int i = 1; i <= 4; i++)
+					Assert.Equal(8000u, Get<Sound>(p, "__main_wav" + i).frequency());
 				Assert.True(form.Visible);
 				Assert.Equal(Screen.PrimaryScreen.Bounds, form.Bounds);
 				CEnhancedPanel bar = Get<CEnhancedPanel>(p, "__main_panel2");

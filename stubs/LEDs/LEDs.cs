@@ -1,10 +1,10 @@
+// Stand-in for the device's LED and vibration library LEDs, which can't be had here.
 using System.Collections;
 
 namespace LEDs
 {
 	/// <summary>
-	/// Stand-in for the device's LED and vibration library, which can't be had here: it drives no
-	/// hardware and only keeps which LEDs are on.
+	/// Drives no hardware and only keeps which LEDs are on.
 	/// </summary>
 	public class LEDs
 	{
