@@ -160,13 +160,11 @@ namespace Dbasic.EnhancedControls
 	/// </summary>
 	public class CEnhancedLabel : Label
 	{
-		private b4p b4p;
 		public string name;
 		private bool transparent;
 
 		public CEnhancedLabel(b4p b4p)
 		{
-			this.b4p = b4p;
 		}
 
 		public bool Transparent
