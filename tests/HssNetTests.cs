@@ -63,6 +63,7 @@ namespace Tests
 			Assert.True(channel.position() > held);
 			Assert.Equal(Const.HSS_OK, speaker.close());
 			Assert.Null(speaker.channel(0));
+			speaker.Dispose(); // and again by the test's Dispose
 		}
 
 		[Fact]
@@ -85,6 +86,12 @@ namespace Tests
 			speaker.open(44100, 16, true, 1, 1);
 			Assert.Equal(0, speaker.playMusic(music));
 			Assert.Equal(300u, speaker.channel(0).length());
+			using (sound)
+			using (music)
+			{
+				sound.Dispose();
+				music.Dispose();
+			}
 		}
 
 		[Fact]

@@ -24,11 +24,14 @@ namespace hssNET
 		}
 
 		/// <summary>
-		/// uobj is not cleared, so a second call passes the same pointer to destroy again.
+		/// uobj is cleared, so a second call does not destroy the native object again.
 		/// </summary>
 		public void Dispose()
 		{
-			Wrapper.hssSound_destroy(uobj);
+			if(uobj != IntPtr.Zero) {
+				Wrapper.hssSound_destroy(uobj);
+				uobj=IntPtr.Zero;
+			}
 		}
 
 		public void volume(uint v)

@@ -17,7 +17,10 @@ namespace hssNET
 
 		public void Dispose()
 		{
-			Wrapper.hssSpeaker_destroy(uobj);
+			if(uobj != IntPtr.Zero) {
+				Wrapper.hssSpeaker_destroy(uobj);
+				uobj=IntPtr.Zero;
+			}
 		}
 
 		/// <summary>
