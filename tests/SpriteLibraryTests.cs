@@ -177,6 +177,10 @@ namespace Tests
 		[Fact]
 		public void S5_BackgroundImageAndTransparentColour()
 		{
+			_GameWindow bare = new _GameWindow();
+			form.Controls.Add(bare);
+			using (Graphics g = bare.CreateGraphics())
+				Raise(bare, "OnPaint", new PaintEventArgs(g, bare.ClientRectangle)); // a paint before getDrawInit
 			string file = Path.Combine(Path.GetTempPath(), "background.png");
 			Filled(100, 100, Color.Green).Save(file);
 			window.DrawBackgroundImage(file.Replace('/', '\\'));

@@ -59,9 +59,12 @@ namespace SpriteLibrary
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            // Draws through the Graphics from CreateGraphics rather than e.Graphics, so it depends
-            // on getDrawInit having run first.
-            this.m_gFrontBuffer.DrawImage(this.m_bmDoubleBuffer, 0, 0);
+            // Draws through the Graphics from CreateGraphics rather than e.Graphics, so it paints
+            // nothing until getDrawInit has made the buffers.
+            if (this.m_gFrontBuffer != null)
+            {
+                this.m_gFrontBuffer.DrawImage(this.m_bmDoubleBuffer, 0, 0);
+            }
         }
 
         private void GameWindow_MouseDown(object sender, MouseEventArgs e)
@@ -107,14 +110,14 @@ namespace SpriteLibrary
                     this.SpriteCollisionEdge.Invoke(sprCheck, 4);
                 }
             }
-            else if ((sprCheck.X <= 0) & (sprCheck.Y < 0))
+            else if ((sprCheck.X <= 0) & (sprCheck.Y <= 0))
             {
                 if (this.SpriteCollisionEdge != null)
                 {
                     this.SpriteCollisionEdge.Invoke(sprCheck, 6);
                 }
             }
-            else if (((sprCheck.X + sprCheck.Width) >= this.m_iBoundsWidth) & (sprCheck.Y < 0))
+            else if (((sprCheck.X + sprCheck.Width) >= this.m_iBoundsWidth) & (sprCheck.Y <= 0))
             {
                 if (this.SpriteCollisionEdge != null)
                 {
