@@ -208,6 +208,7 @@ namespace SpriteLibrary
             Bitmap BM = null;
             BM = new Bitmap(sFileName.Replace('\\', System.IO.Path.DirectorySeparatorChar));
             Load(BM, iFrameCount, iFrameWidth, iFrameHeight, iFramesPerRow);
+            BM.Dispose();
         }
 
         //load a sprite from a bitmap using the supplied parameters
