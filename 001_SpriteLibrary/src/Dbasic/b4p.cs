@@ -626,29 +626,40 @@ private LEDs.LEDs __main_ledvibr;
 			try
 			{
 				// Each object is unregistered from htShemotAzamim before it is replaced, so
-				// repeated calls after a restart keep one name entry per object.
+				// repeated calls after a restart keep one name entry per object; the speaker and
+				// sounds it replaces are disposed, which closes the old speaker.
 				if (this.htControls["__main_speaker"] != null)
 					this.CEnhancedObject.htShemotAzamim.Remove(this.htControls["__main_speaker"]);
+				if (this.__main_speaker != null)
+					this.__main_speaker.Dispose();
 				this.__main_speaker = new Speaker();
 				this.htControls["__main_speaker"] = this.__main_speaker;
 				CEnhancedObject.htShemotAzamim[__main_speaker] = "__main_speaker";
 				if (this.htControls["__main_wav1"] != null)
 					this.CEnhancedObject.htShemotAzamim.Remove(this.htControls["__main_wav1"]);
+				if (this.__main_wav1 != null)
+					this.__main_wav1.Dispose();
 				this.__main_wav1 = new Sound();
 				this.htControls["__main_wav1"] = this.__main_wav1;
 				CEnhancedObject.htShemotAzamim[__main_wav1] = "__main_wav1";
 				if (this.htControls["__main_wav2"] != null)
 					this.CEnhancedObject.htShemotAzamim.Remove(this.htControls["__main_wav2"]);
+				if (this.__main_wav2 != null)
+					this.__main_wav2.Dispose();
 				this.__main_wav2 = new Sound();
 				this.htControls["__main_wav2"] = this.__main_wav2;
 				CEnhancedObject.htShemotAzamim[__main_wav2] = "__main_wav2";
 				if (this.htControls["__main_wav3"] != null)
 					this.CEnhancedObject.htShemotAzamim.Remove(this.htControls["__main_wav3"]);
+				if (this.__main_wav3 != null)
+					this.__main_wav3.Dispose();
 				this.__main_wav3 = new Sound();
 				this.htControls["__main_wav3"] = this.__main_wav3;
 				CEnhancedObject.htShemotAzamim[__main_wav3] = "__main_wav3";
 				if (this.htControls["__main_wav4"] != null)
 					this.CEnhancedObject.htShemotAzamim.Remove(this.htControls["__main_wav4"]);
+				if (this.__main_wav4 != null)
+					this.__main_wav4.Dispose();
 				this.__main_wav4 = new Sound();
 				this.htControls["__main_wav4"] = this.__main_wav4;
 				CEnhancedObject.htShemotAzamim[__main_wav4] = "__main_wav4";
