@@ -1,5 +1,5 @@
 /* Stand-in for the native sound library hssdesktop.d, which can't be had here. It exports every
- * function that 002_hssNET/src/Wrapper.cs declares and plays nothing aloud, but keeps the engine's
+ * function that src/hssNET/Wrapper.cs declares and plays nothing aloud, but keeps the engine's
  * bookkeeping: each speaker, sound, music and channel keeps the values set on it; WAV files and
  * WAV images in memory are read for their rate and length; a playing channel's position runs on
  * at its frequency in real time until it reaches the end (or wraps, when it loops).
