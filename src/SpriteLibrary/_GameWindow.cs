@@ -69,10 +69,10 @@ namespace SpriteLibrary
 
         private void GameWindow_MouseDown(object sender, MouseEventArgs e)
         {
-            int num = 0;
+            int hits = 0;
             // Walks from the top-drawn (last) sprite down. Every active sprite under the cursor
             // raises its own event, not only the topmost one.
-            for (int i = this.m_alSprites.Count - 1; i >= 0; i += -1)
+            for (int i = this.m_alSprites.Count - 1; i >= 0; i--)
             {
                 _Sprite Sprite = (_Sprite)this.m_alSprites[i];
                 if (Sprite.IsActive && Sprite.IntersectsPoint(e.X, e.Y))
@@ -81,11 +81,11 @@ namespace SpriteLibrary
                     {
                         this.SpriteCollisionMouse.Invoke(Sprite, e.X, e.Y);
                     }
-                    num++;
+                    hits++;
                 }
             }
             // A single null event reports a click on empty space.
-            if ((num == 0) && (this.SpriteCollisionMouse != null))
+            if ((hits == 0) && (this.SpriteCollisionMouse != null))
             {
                 this.SpriteCollisionMouse.Invoke(null, e.X, e.Y);
             }
@@ -177,7 +177,7 @@ namespace SpriteLibrary
 
         private void CheckSpriteCollisions(_Sprite sprSpriteCheck, int index)
         {
-            Rectangle rectangle = new Rectangle(sprSpriteCheck.X, sprSpriteCheck.Y, sprSpriteCheck.Width, sprSpriteCheck.Height);
+            Rectangle checkRect = new Rectangle(sprSpriteCheck.X, sprSpriteCheck.Y, sprSpriteCheck.Width, sprSpriteCheck.Height);
             // Only compares with later sprites, so each pair is reported once, with the
             // lower-index sprite as sprSprite1.
             for (int i = index + 1; i < this.m_alSprites.Count; i++)
@@ -185,14 +185,14 @@ namespace SpriteLibrary
                 _Sprite Sprite = (_Sprite)this.m_alSprites[i];
                 if (Sprite.IsActive && Sprite.IsCollider)
                 {
-                    Rectangle rect = new Rectangle(Sprite.X, Sprite.Y, Sprite.Width, Sprite.Height);
-                    Rectangle rectangle3 = Rectangle.Intersect(rectangle, rect);
-                    if (((rectangle3 != Rectangle.Empty) && (rectangle3.IsEmpty == false)) && (this.SpriteCollision != null))
+                    Rectangle spriteRect = new Rectangle(Sprite.X, Sprite.Y, Sprite.Width, Sprite.Height);
+                    Rectangle overlap = Rectangle.Intersect(checkRect, spriteRect);
+                    if (!overlap.IsEmpty && (this.SpriteCollision != null))
                     {
                         // Reports the rounded centre of the overlap. For example, an overlap at
                         // X=10 with Width=5 gives 10 + 2.5 = 12.5, which Math.Round (banker's
                         // rounding) turns into 12.
-                        this.SpriteCollision.Invoke(sprSpriteCheck, Sprite, (int)Math.Round((double)(rectangle3.X + (((double)rectangle3.Width) / 2.0))), (int)Math.Round((double)(rectangle3.Y + (((double)rectangle3.Height) / 2.0))));
+                        this.SpriteCollision.Invoke(sprSpriteCheck, Sprite, (int)Math.Round(overlap.X + overlap.Width / 2.0), (int)Math.Round(overlap.Y + overlap.Height / 2.0));
                     }
                 }
             }
@@ -203,28 +203,28 @@ namespace SpriteLibrary
             // Tests a hypothetical position (x, y) of sprite index against others. An index out of
             // range throws.
             _Sprite Sprite = (_Sprite)this.m_alSprites[index];
-            Rectangle rectangle = new Rectangle(x, y, Sprite.Width, Sprite.Height);
+            Rectangle checkRect = new Rectangle(x, y, Sprite.Width, Sprite.Height);
             ArrayList list = new ArrayList(this.m_alSprites.Count);
             for (int i = 0; i < this.m_alSprites.Count; i++)
             {
-                _Sprite Sprite2 = (_Sprite)this.m_alSprites[i];
-                if ((i != index) && Sprite2.IsActive)
+                _Sprite other = (_Sprite)this.m_alSprites[i];
+                if ((i != index) && other.IsActive)
                 {
                     // Non-collider sprites are only included when allSprites is set.
-                    if (!Sprite2.IsCollider && !allSprites)
+                    if (!other.IsCollider && !allSprites)
                     {
                         continue;
                     }
-                    Rectangle rectangle2;
+                    Rectangle otherRect;
                     if (nextMove)
                     {
-                        rectangle2 = new Rectangle(Sprite2.NextX, Sprite2.NextY, Sprite2.Width, Sprite2.Height);
+                        otherRect = new Rectangle(other.NextX, other.NextY, other.Width, other.Height);
                     }
                     else
                     {
-                        rectangle2 = new Rectangle(Sprite2.X, Sprite2.Y, Sprite2.Width, Sprite2.Height);
+                        otherRect = new Rectangle(other.X, other.Y, other.Width, other.Height);
                     }
-                    if (Rectangle.Intersect(rectangle, rectangle2).IsEmpty == false)
+                    if (!Rectangle.Intersect(checkRect, otherRect).IsEmpty)
                     {
                         list.Add(i.ToString());
                     }
@@ -239,7 +239,7 @@ namespace SpriteLibrary
         public void DeleteMarkedSprites()
         {
             // Runs backwards so RemoveAt does not shift the indices still to be visited.
-            for (int i = this.m_alSprites.Count - 1; i >= 0; i += -1)
+            for (int i = this.m_alSprites.Count - 1; i >= 0; i--)
             {
                 _Sprite Sprite = (_Sprite)this.m_alSprites[i];
                 if (Sprite.MarkedForDelete)
@@ -262,7 +262,6 @@ namespace SpriteLibrary
             Rectangle destRect = new Rectangle(0, 0, this.m_iBoundsWidth, this.m_iBoundsHeight);
             graphics.DrawImage(bmp, destRect, 0, 0, bmp.Width, bmp.Height, GraphicsUnit.Pixel, this.imaTransparency);
             graphics.Dispose();
-            destRect = new Rectangle(0, 0, this.m_iBoundsWidth, this.m_iBoundsHeight);
             this.m_gDoubleBuffer.DrawImage(bmp, destRect, 0, 0, bmp.Width, bmp.Height, GraphicsUnit.Pixel, this.imaTransparency);
             // Disposes the caller's bitmap; callers must not use it afterwards.
             bmp.Dispose();
@@ -270,8 +269,7 @@ namespace SpriteLibrary
 
         public void DrawBackgroundImage(string sFilename)
         {
-            Bitmap bmp = null;
-            bmp = new Bitmap(sFilename.Replace('\\', System.IO.Path.DirectorySeparatorChar));
+            Bitmap bmp = new Bitmap(sFilename.Replace('\\', System.IO.Path.DirectorySeparatorChar));
             this.DrawBackgroundImage(bmp);
         }
 
@@ -287,42 +285,42 @@ namespace SpriteLibrary
                 _Sprite Sprite = (_Sprite)this.m_alSprites[i];
                 Sprite.EraseSprite(this.m_gDoubleBuffer, this.m_bmBackground);
             }
-            for (int k = 0; k < count; k++)
+            for (int i = 0; i < count; i++)
             {
-                _Sprite Sprite2 = (_Sprite)this.m_alSprites[k];
-                if (Sprite2.IsActive)
+                _Sprite Sprite = (_Sprite)this.m_alSprites[i];
+                if (Sprite.IsActive)
                 {
-                    Sprite2.Move();
+                    Sprite.Move();
                 }
             }
-            for (int m = 0; m < count; m++)
+            for (int i = 0; i < count; i++)
             {
-                _Sprite Sprite3 = (_Sprite)this.m_alSprites[m];
-                if (Sprite3.IsActive && Sprite3.IsVisible)
+                _Sprite Sprite = (_Sprite)this.m_alSprites[i];
+                if (Sprite.IsActive && Sprite.IsVisible)
                 {
-                    Sprite3.Display(this.m_gDoubleBuffer);
+                    Sprite.Display(this.m_gDoubleBuffer);
                 }
             }
             // Checks run after drawing, so handlers see positions that are already on screen this
             // frame.
-            for (int o = 0; o < count; o++)
+            for (int i = 0; i < count; i++)
             {
-                _Sprite Sprite4 = (_Sprite)this.m_alSprites[o];
-                if (Sprite4.IsActive)
+                _Sprite Sprite = (_Sprite)this.m_alSprites[i];
+                if (Sprite.IsActive)
                 {
-                    if (Sprite4.HasDestination)
+                    if (Sprite.HasDestination)
                     {
-                        this.CheckDestinationCollisions(Sprite4);
+                        this.CheckDestinationCollisions(Sprite);
                     }
-                    if (Sprite4.IsContained)
+                    if (Sprite.IsContained)
                     {
-                        this.CheckBoundaryCollisions(Sprite4);
+                        this.CheckBoundaryCollisions(Sprite);
                     }
-                    if (Sprite4.IsCollider && this.m_checkCollisions)
+                    if (Sprite.IsCollider && this.m_checkCollisions)
                     {
-                        this.CheckSpriteCollisions(Sprite4, o);
+                        this.CheckSpriteCollisions(Sprite, i);
                     }
-                    this.CheckCounterCollisions(Sprite4);
+                    this.CheckCounterCollisions(Sprite);
                 }
             }
             // Invalidate alone waits for the message loop; Update forces the paint now when
@@ -422,9 +420,9 @@ namespace SpriteLibrary
                 return false;
             }
             _Sprite Sprite = (_Sprite)this.m_alSprites[SpriteIndex];
-            Rectangle rect = new Rectangle(0, 0, this.m_iBoundsWidth, this.m_iBoundsHeight);
-            Rectangle rectangle2 = new Rectangle(Sprite.X, Sprite.Y, Sprite.Width, Sprite.Height);
-            return rect.IntersectsWith(rectangle2);
+            Rectangle screenRect = new Rectangle(0, 0, this.m_iBoundsWidth, this.m_iBoundsHeight);
+            Rectangle spriteRect = new Rectangle(Sprite.X, Sprite.Y, Sprite.Width, Sprite.Height);
+            return screenRect.IntersectsWith(spriteRect);
         }
 
         public bool SpriteOnScreen(string id)
@@ -434,9 +432,9 @@ namespace SpriteLibrary
             {
                 return false;
             }
-            Rectangle rect = new Rectangle(0, 0, this.m_iBoundsWidth, this.m_iBoundsHeight);
-            Rectangle rectangle2 = new Rectangle(Sprite.X, Sprite.Y, Sprite.Width, Sprite.Height);
-            return rect.IntersectsWith(rectangle2);
+            Rectangle screenRect = new Rectangle(0, 0, this.m_iBoundsWidth, this.m_iBoundsHeight);
+            Rectangle spriteRect = new Rectangle(Sprite.X, Sprite.Y, Sprite.Width, Sprite.Height);
+            return screenRect.IntersectsWith(spriteRect);
         }
 
         public void SpriteReplace(_Sprite sprSprite, int index)
