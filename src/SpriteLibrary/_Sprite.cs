@@ -163,7 +163,6 @@ namespace SpriteLibrary
         {
             m_bmFrames = new Bitmap[iFrameCount];
             m_iTotalFrames = iFrameCount;
-            bool bExtractFrames = true;
             // Frame size is checked before any bitmaps are allocated, but m_bmFrames and the frame
             // count have already been replaced when this throws.
             if (iFrameWidth < 1 | iFrameHeight < 1)
@@ -174,29 +173,26 @@ namespace SpriteLibrary
             {
                 m_bmFrames[i] = new Bitmap(iFrameWidth, iFrameHeight);
             }
-            if (bExtractFrames)
-            {
-                int x = 0;
-                int y = 0;
+            int x = 0;
+            int y = 0;
 
-                for (int i = 0; i < iFrameCount; i++)
+            for (int i = 0; i < iFrameCount; i++)
+            {
+                // Starts a new row every iFramesPerRow frames; with 4 per row and 32x32
+                // frames, frame 5 is taken from (32,32). iFramesPerRow must not be 0.
+                if (i > 0 & i % iFramesPerRow == 0)
                 {
-                    // Starts a new row every iFramesPerRow frames; with 4 per row and 32x32
-                    // frames, frame 5 is taken from (32,32). iFramesPerRow must not be 0.
-                    if (i > 0 & i % iFramesPerRow == 0)
-                    {
-                        y += iFrameHeight;
-                        x = 0;
-                    }
-                    Graphics g = Graphics.FromImage(m_bmFrames[i]);
-                    Rectangle r = new Rectangle(0, 0, iFrameWidth, iFrameHeight); //destination
-                    Rectangle r2 = new Rectangle(x, y, iFrameWidth, iFrameHeight); //source
-                    // Each frame is copied into its own bitmap so it can later be drawn
-                    // independently of the sheet.
-                    g.DrawImage(b, r, r2, GraphicsUnit.Pixel);
-                    x += iFrameWidth;
-                    g.Dispose();
+                    y += iFrameHeight;
+                    x = 0;
                 }
+                Graphics g = Graphics.FromImage(m_bmFrames[i]);
+                Rectangle r = new Rectangle(0, 0, iFrameWidth, iFrameHeight); //destination
+                Rectangle r2 = new Rectangle(x, y, iFrameWidth, iFrameHeight); //source
+                // Each frame is copied into its own bitmap so it can later be drawn
+                // independently of the sheet.
+                g.DrawImage(b, r, r2, GraphicsUnit.Pixel);
+                x += iFrameWidth;
+                g.Dispose();
             }
             m_iFrameWidth = iFrameWidth;
             m_iFrameHeight = iFrameHeight;
@@ -205,8 +201,7 @@ namespace SpriteLibrary
         //load a sprite from a file using the supplied parameters
         public void Load(string sFileName, int iFrameCount, int iFrameWidth, int iFrameHeight, int iFramesPerRow)
         {
-            Bitmap BM = null;
-            BM = new Bitmap(sFileName.Replace('\\', System.IO.Path.DirectorySeparatorChar));
+            Bitmap BM = new Bitmap(sFileName.Replace('\\', System.IO.Path.DirectorySeparatorChar));
             Load(BM, iFrameCount, iFrameWidth, iFrameHeight, iFramesPerRow);
             BM.Dispose();
         }
