@@ -93,10 +93,7 @@ namespace hssNET
 			Wrapper.hssChannel_stop(uobj);
 		}
 
-		/// <summary>
-		/// The '@' only escapes the identifier, so callers can still write ch.pause().
-		/// </summary>
-		public void @pause()
+		public void pause()
 		{
 			Wrapper.hssChannel_pause(uobj);
 		}

@@ -41,9 +41,6 @@ namespace hssNET
 			set { ch.pan(value); }
 		}
 
-		/// <summary>
-		/// Resolves to Channel.@pause, since the '@' is not part of the name.
-		/// </summary>
 		public void Pause()
 		{
 			ch.pause();
