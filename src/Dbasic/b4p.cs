@@ -317,7 +317,7 @@ private LEDs.LEDs __main_ledvibr;
 			__main_rbtn3.Enabled = true;
 			__main_rbtn3.Visible = true;
 			__main_rbtn3.Checked = false;
-			__main_rbtn3.Font = new Font(__main_rbtn3.Font.Name, float.Parse("9"), __main_rbtn3.Font.Style);
+			__main_rbtn3.Font = new Font(__main_rbtn3.Font.Name, 9, __main_rbtn3.Font.Style);
 			__main_rbtn3.AddEvents();
 			__main_ctlpanel2.Controls.Add(__main_rbtn3);
 			htControls.Add("__main_rbtn3", __main_rbtn3);
@@ -333,7 +333,7 @@ private LEDs.LEDs __main_ledvibr;
 			__main_rbtn1.Enabled = true;
 			__main_rbtn1.Visible = true;
 			__main_rbtn1.Checked = false;
-			__main_rbtn1.Font = new Font(__main_rbtn1.Font.Name, float.Parse("9"), __main_rbtn1.Font.Style);
+			__main_rbtn1.Font = new Font(__main_rbtn1.Font.Name, 9, __main_rbtn1.Font.Style);
 			__main_rbtn1.AddEvents();
 			__main_ctlpanel2.Controls.Add(__main_rbtn1);
 			htControls.Add("__main_rbtn1", __main_rbtn1);
@@ -349,7 +349,7 @@ private LEDs.LEDs __main_ledvibr;
 			__main_rbtn2.Enabled = true;
 			__main_rbtn2.Visible = true;
 			__main_rbtn2.Checked = true;
-			__main_rbtn2.Font = new Font(__main_rbtn2.Font.Name, float.Parse("9"), __main_rbtn2.Font.Style);
+			__main_rbtn2.Font = new Font(__main_rbtn2.Font.Name, 9, __main_rbtn2.Font.Style);
 			__main_rbtn2.AddEvents();
 			__main_ctlpanel2.Controls.Add(__main_rbtn2);
 			htControls.Add("__main_rbtn2", __main_rbtn2);
@@ -379,7 +379,7 @@ private LEDs.LEDs __main_ledvibr;
 			__main_btnretry.Enabled = true;
 			__main_btnretry.Visible = true;			
 			__main_btnretry.MyBitmap = Other.GetBitmapFromResource(@"b4p.ButtonBlack.png");
-			__main_btnretry.Font = new Font(__main_btnretry.Font.Name, float.Parse("8"), __main_btnretry.Font.Style);
+			__main_btnretry.Font = new Font(__main_btnretry.Font.Name, 8, __main_btnretry.Font.Style);
 			__main_btnretry.AddEvents();
 			__main_ctlpanel.Controls.Add(__main_btnretry);
 			htControls.Add("__main_btnretry", __main_btnretry);
@@ -394,7 +394,7 @@ private LEDs.LEDs __main_ledvibr;
 			__main_button1.ForeColor = Color.Black;
 			__main_button1.Enabled = true;
 			__main_button1.Visible = false;
-			__main_button1.Font = new Font(__main_button1.Font.Name, float.Parse("9"), __main_button1.Font.Style);
+			__main_button1.Font = new Font(__main_button1.Font.Name, 9, __main_button1.Font.Style);
 			__main_button1.AddEvents();
 			__main_form1.Controls.Add(__main_button1);
 			htControls.Add("__main_button1", __main_button1);
@@ -422,7 +422,7 @@ private LEDs.LEDs __main_ledvibr;
 			__main_counter.Enabled = true;
 			__main_counter.Visible = true;
 			__main_counter.Transparent = true;
-			__main_counter.Font = new Font(__main_counter.Font.Name, float.Parse("9"), __main_counter.Font.Style);
+			__main_counter.Font = new Font(__main_counter.Font.Name, 9, __main_counter.Font.Style);
 			__main_panel2.Controls.Add(__main_counter);
 			htControls.Add("__main_counter", __main_counter);
 			__main_w = new CEnhancedLabel(this);
@@ -437,7 +437,7 @@ private LEDs.LEDs __main_ledvibr;
 			__main_w.Enabled = true;
 			__main_w.Visible = false;
 			__main_w.Transparent = false;
-			__main_w.Font = new Font(__main_w.Font.Name, float.Parse("9"), __main_w.Font.Style);
+			__main_w.Font = new Font(__main_w.Font.Name, 9, __main_w.Font.Style);
 			__main_form1.Controls.Add(__main_w);
 			htControls.Add("__main_w", __main_w);
 			__main_timer1 = new CEnhancedTimer(this);
@@ -469,18 +469,18 @@ private LEDs.LEDs __main_ledvibr;
 		{
 			try
 			{
-				__main_timer1.Enabled = bool.Parse("true".ToLower(cul));
-				__main_ctlpanel.Visible = bool.Parse("false".ToLower(cul));
-				__main_ctlpanel2.Visible = bool.Parse("false".ToLower(cul));
+				__main_timer1.Enabled = true;
+				__main_ctlpanel.Visible = false;
+				__main_ctlpanel2.Visible = false;
 				// The mode must be read before tick is reset, since it sets spielzeit and the
 				// timer interval used by the coming round.
 				__main_spielmodus();
 				var__main_tick = "0";
 				if ((var__main_level == "" ? 0 : double.Parse(var__main_level, cul)) > 3)
 				{
-					__main_timer1.Enabled = bool.Parse("false".ToLower(cul));
-					if (htControls["__main_gw"] != null && (SpriteLibrary.GameWindow)htControls["__main_gw"] != null)
-						((IDisposable)(SpriteLibrary.GameWindow)htControls["__main_gw"]).Dispose();
+					__main_timer1.Enabled = false;
+					if (htControls["__main_gw"] != null)
+						((SpriteLibrary.GameWindow)htControls["__main_gw"]).Dispose();
 					var__main_treffer = "0";
 					var__main_spcolision = "0";
 					var__main_level = "0";
@@ -515,16 +515,16 @@ private LEDs.LEDs __main_ledvibr;
 				}
 				// Every sprite except the ball is removed on collision; deletion happens later in
 				// DeleteMarkedSprites, so the sprites remain readable here.
-				if (((SpriteLibrary.GameWindow)htControls["__main_gw"]).SpriteIndex(__main_spr1.Value).ToString(cul) != "1")
+				if (((SpriteLibrary.GameWindow)htControls["__main_gw"]).SpriteIndex(__main_spr1.Value) != 1)
 				{
-					__main_spr1.MarkedForDelete = bool.Parse("true".ToLower(cul));
+					__main_spr1.MarkedForDelete = true;
 				}
-				if (((SpriteLibrary.GameWindow)htControls["__main_gw"]).SpriteIndex(__main_spr2.Value).ToString(cul) != "1")
+				if (((SpriteLibrary.GameWindow)htControls["__main_gw"]).SpriteIndex(__main_spr2.Value) != 1)
 				{
-					__main_spr2.MarkedForDelete = bool.Parse("true".ToLower(cul));
+					__main_spr2.MarkedForDelete = true;
 				}
 				var__main_auswahlexp = "1";
-				if (((SpriteLibrary.GameWindow)htControls["__main_gw"]).SpriteIndex(__main_spr1.Value).ToString(cul) == "1" || ((SpriteLibrary.GameWindow)htControls["__main_gw"]).SpriteIndex(__main_spr2.Value).ToString(cul) == "1")
+				if (((SpriteLibrary.GameWindow)htControls["__main_gw"]).SpriteIndex(__main_spr1.Value) == 1 || ((SpriteLibrary.GameWindow)htControls["__main_gw"]).SpriteIndex(__main_spr2.Value) == 1)
 				{
 					// A ball hit scores 1, and hitting the bonus sprite (ID "SSP") adds 3 more, so
 					// 4 in total.
@@ -532,10 +532,10 @@ private LEDs.LEDs __main_ledvibr;
 					if (__main_spr1.ID == "SSP" || __main_spr2.ID == "SSP")
 					{
 						var__main_treffer = ((var__main_treffer == "" ? 0 : double.Parse(var__main_treffer, cul)) + 3).ToString(cul);
-						__main_special_sprite.MarkedForDelete = bool.Parse("true".ToLower(cul));
+						__main_special_sprite.MarkedForDelete = true;
 						// Zero lifetime plus the delete mark takes the bonus sprite out at once
 						// even though its 100-tick life is not over.
-						__main_special_sprite.LifeTimeCounter = int.Parse("0");
+						__main_special_sprite.LifeTimeCounter = 0;
 						// "2" selects the large explosion and laser sound; "1" the small
 						// explosion.
 						var__main_auswahlexp = "2";
@@ -549,8 +549,8 @@ private LEDs.LEDs __main_ledvibr;
 					if (__main_spr1.ID == "SSP" || __main_spr2.ID == "SSP")
 					{
 						var__main_spcolision = ((var__main_spcolision == "" ? 0 : double.Parse(var__main_spcolision, cul)) + 2).ToString(cul);
-						__main_special_sprite.MarkedForDelete = bool.Parse("true".ToLower(cul));
-						__main_special_sprite.LifeTimeCounter = int.Parse("0");
+						__main_special_sprite.MarkedForDelete = true;
+						__main_special_sprite.LifeTimeCounter = 0;
 						var__main_auswahlexp = "2";
 					}
 				}
@@ -663,8 +663,9 @@ private LEDs.LEDs __main_ledvibr;
 				this.__main_wav4 = new Sound();
 				this.htControls["__main_wav4"] = this.__main_wav4;
 				CEnhancedObject.htShemotAzamim[__main_wav4] = "__main_wav4";
-				// Opens the output at 44100 Hz, 16 bits, on device 0.
-				this.__main_speaker.open((uint)44100, (uint)16, bool.Parse("false".ToLower(cul)), (uint)0/*device number*/, (uint)16);
+				// Opens the output at 44100 Hz, 16 bits, mono, with no music channels and 16 sound
+				// channels.
+				this.__main_speaker.open(44100, 16, false, 0, 16);
 				this.__main_wav1.load(b4pdir + var__main_dirsound + "\\" + "Bumm.wav");
 				this.__main_wav2.load(b4pdir + var__main_dirsound + "\\" + "klong.wav");
 				this.__main_wav3.load(b4pdir + var__main_dirsound + "\\" + "explode2.wav");
@@ -687,16 +688,16 @@ private LEDs.LEDs __main_ledvibr;
 							   8, 18, 18, 8);
 				this.htControls["__main_gegner"] = this.__main_gegner;
 				CEnhancedObject.htShemotAzamim[__main_gegner] = "__main_gegner";
-				__main_gegner.FrameSpeed = int.Parse("1");
-				__main_gegner.X = rnd.Next(0, (int)(((SpriteLibrary.GameWindow)htControls["__main_gw"]).Width - double.Parse("30")));
-				__main_gegner.Y = rnd.Next(0, (int)(((SpriteLibrary.GameWindow)htControls["__main_gw"]).Height - double.Parse("30")));
-				__main_gegner.Velocity = rnd.Next(int.Parse("1"), int.Parse("16"));
+				__main_gegner.FrameSpeed = 1;
+				__main_gegner.X = rnd.Next(0, ((SpriteLibrary.GameWindow)htControls["__main_gw"]).Width - 30);
+				__main_gegner.Y = rnd.Next(0, ((SpriteLibrary.GameWindow)htControls["__main_gw"]).Height - 30);
+				__main_gegner.Velocity = rnd.Next(1, 16);
 				__main_gegner.Direction = rnd.Next(0, 360);
-				__main_gegner.IsCollider = bool.Parse("true".ToLower(cul));
+				__main_gegner.IsCollider = true;
 				// A star created exactly at tick 150 is made a non-collider.
 				if (LCompareEqual(var__main_tick, "150"))
 				{
-					__main_gegner.IsCollider = bool.Parse("false".ToLower(cul));
+					__main_gegner.IsCollider = false;
 				}
 				__main_gegner.ID = "Gegner";
 				((SpriteLibrary.GameWindow)htControls["__main_gw"]).SpriteAdd(__main_gegner.Value);
@@ -718,13 +719,13 @@ private LEDs.LEDs __main_ledvibr;
 							   8, 39, 39, 8);
 				this.htControls["__main_special_sprite"] = this.__main_special_sprite;
 				CEnhancedObject.htShemotAzamim[__main_special_sprite] = "__main_special_sprite";
-				__main_special_sprite.IsActive = bool.Parse("true".ToLower(cul));
+				__main_special_sprite.IsActive = true;
 				((SpriteLibrary.GameWindow)htControls["__main_gw"]).SpriteAdd(__main_special_sprite.Value);
-				__main_special_sprite.LifeTimeCounter = int.Parse("100");
-				__main_special_sprite.FrameSpeed = int.Parse("1");
-				__main_special_sprite.X = rnd.Next(0, (int)(((SpriteLibrary.GameWindow)htControls["__main_gw"]).Width - double.Parse("30")));
-				__main_special_sprite.Y = rnd.Next(0, (int)(((SpriteLibrary.GameWindow)htControls["__main_gw"]).Height - double.Parse("30")));
-				__main_special_sprite.Velocity = rnd.Next(int.Parse("1"), int.Parse("8"));
+				__main_special_sprite.LifeTimeCounter = 100;
+				__main_special_sprite.FrameSpeed = 1;
+				__main_special_sprite.X = rnd.Next(0, ((SpriteLibrary.GameWindow)htControls["__main_gw"]).Width - 30);
+				__main_special_sprite.Y = rnd.Next(0, ((SpriteLibrary.GameWindow)htControls["__main_gw"]).Height - 30);
+				__main_special_sprite.Velocity = rnd.Next(1, 8);
 				__main_special_sprite.Direction = rnd.Next(0, 360);
 				__main_special_sprite.ID = "SSP";
 				return "";
@@ -752,21 +753,21 @@ private LEDs.LEDs __main_ledvibr;
 					CEnhancedObject.htShemotAzamim.Remove(htControls[tmp__main_gw]);
 				// The GameWindow sits below the counter label and spans the screen width; its
 				// height leaves room for the top bar (52 scaled pixels plus 35).
-				htControls[tmp__main_gw] = new SpriteLibrary.GameWindow((Control)CEnhancedObject.GetControlStringOrRef("main", "Form1"), 0, (int)(__main_counter.Height / 1),
+				htControls[tmp__main_gw] = new SpriteLibrary.GameWindow((Control)CEnhancedObject.GetControlStringOrRef("main", "Form1"), 0, __main_counter.Height,
 						  (int)(Screen.PrimaryScreen.Bounds.Width / fixX),
 						  (int)((Screen.PrimaryScreen.Bounds.Height - (52 * scaleY)) / fixY - (35)));
 				CEnhancedObject.htShemotAzamim[(SpriteLibrary.GameWindow)htControls[tmp__main_gw]] = tmp__main_gw;
 				CEnhancedObject.AddEventsForUnknownControls((SpriteLibrary.GameWindow)htControls[tmp__main_gw], tmp__main_gw);
 				((SpriteLibrary.GameWindow)htControls["__main_gw"]).DrawBackgroundImage(b4pdir + var__main_dirgrafik + "\\" + "bg_baum2.jpg");
-				((SpriteLibrary.GameWindow)htControls["__main_gw"]).SetTransparentColor1(Color.FromArgb((int)double.Parse("-16777216")));
+				((SpriteLibrary.GameWindow)htControls["__main_gw"]).SetTransparentColor1(Color.Black);
 				if (this.htControls["__main_explodesprite"] != null)
 					this.CEnhancedObject.htShemotAzamim.Remove(this.htControls["__main_explodesprite"]);
 				this.__main_explodesprite = new Sprite(b4pdir + var__main_dirgrafik + "\\" + "explode.gif",
 							   5, 44, 44, 5);
 				this.htControls["__main_explodesprite"] = this.__main_explodesprite;
 				CEnhancedObject.htShemotAzamim[__main_explodesprite] = "__main_explodesprite";
-				__main_explodesprite.FrameSpeed = int.Parse("1");
-				__main_explodesprite.IsActive = bool.Parse("false".ToLower(cul));
+				__main_explodesprite.FrameSpeed = 1;
+				__main_explodesprite.IsActive = false;
 				__main_explodesprite.ID = "exp";
 				((SpriteLibrary.GameWindow)htControls["__main_gw"]).SpriteAdd(__main_explodesprite.Value);
 				if (this.htControls["__main_spr0"] != null)
@@ -795,7 +796,7 @@ private LEDs.LEDs __main_ledvibr;
 							   1, 20, 20, 1);
 				this.htControls["__main_spriteball"] = this.__main_spriteball;
 				CEnhancedObject.htShemotAzamim[__main_spriteball] = "__main_spriteball";
-				__main_spriteball.Velocity = rnd.Next(int.Parse("1"), int.Parse("16"));
+				__main_spriteball.Velocity = rnd.Next(1, 16);
 				__main_spriteball.Direction = rnd.Next(0, 360);
 				((SpriteLibrary.GameWindow)htControls["__main_gw"]).SpriteAdd(__main_spriteball.Value);
 				__main_spriteball.X = (int)(((SpriteLibrary.GameWindow)htControls["__main_gw"]).Width / 2.0);
@@ -806,11 +807,11 @@ private LEDs.LEDs __main_ledvibr;
 							   16, 59, 60, 16);
 				this.htControls["__main_explodesprite2"] = this.__main_explodesprite2;
 				CEnhancedObject.htShemotAzamim[__main_explodesprite2] = "__main_explodesprite2";
-				__main_explodesprite2.FrameSpeed = int.Parse("1");
-				__main_explodesprite2.IsActive = bool.Parse("false".ToLower(cul));
+				__main_explodesprite2.FrameSpeed = 1;
+				__main_explodesprite2.IsActive = false;
 				__main_explodesprite2.ID = "exp";
 				((SpriteLibrary.GameWindow)htControls["__main_gw"]).SpriteAdd(__main_explodesprite2.Value);
-				__main_timer1.Enabled = bool.Parse("true".ToLower(cul));
+				__main_timer1.Enabled = true;
 				// roundcontrol immediately stops the timer again and shows the start panel, so
 				// play begins only after the start button.
 				__main_roundcontrol();
@@ -853,9 +854,9 @@ private LEDs.LEDs __main_ledvibr;
 				{
 					__main_ledvibr.DeActivateLed(1);
 				}
-				__main_timer1.Enabled = bool.Parse("false".ToLower(cul));
-				__main_ctlpanel.Visible = bool.Parse("true".ToLower(cul));
-				__main_ctlpanel2.Visible = bool.Parse("true".ToLower(cul));
+				__main_timer1.Enabled = false;
+				__main_ctlpanel.Visible = true;
+				__main_ctlpanel2.Visible = true;
 				var__main_level = ((var__main_level == "" ? 0 : double.Parse(var__main_level, cul)) + 1).ToString(cul);
 				__main_btnretry.Text = "Start Round " + var__main_level;
 				if ((var__main_level == "" ? 0 : double.Parse(var__main_level, cul)) > 1)
@@ -864,7 +865,7 @@ private LEDs.LEDs __main_ledvibr;
 					{
 						// After the first round the mode panel is hidden, so the difficulty stays
 						// fixed for the rest of the game.
-						__main_ctlpanel2.Visible = bool.Parse("false".ToLower(cul));
+						__main_ctlpanel2.Visible = false;
 						if ((var__main_treffer == "" ? 0 : double.Parse(var__main_treffer, cul)) > (var__main_spcolision == "" ? 0 : double.Parse(var__main_spcolision, cul)))
 							Other.Sound(Path.Combine(b4pdir, b4pdir + var__main_dirsound + "\\" + "Aplaus.wav"));
 						else
@@ -901,7 +902,7 @@ private LEDs.LEDs __main_ledvibr;
 				{
 					__main_ctlpanel.Width = (int)((Screen.PrimaryScreen.Bounds.Width / fixX) * fixX);
 				}
-				__main_ctlpanel2.Width = (int)(((Screen.PrimaryScreen.Bounds.Width / fixX) - __main_ctlpanel.Left / 1) * fixX);
+				__main_ctlpanel2.Width = (int)(((Screen.PrimaryScreen.Bounds.Width / fixX) - __main_ctlpanel.Left) * fixX);
 				__main_ctlpanel2.BringToFront();
 				return "";
 			}
@@ -917,8 +918,8 @@ private LEDs.LEDs __main_ledvibr;
 			{
 				// Points the ball toward the GameWindow's X/Y position, relative to the ball, and
 				// gives it a fresh random speed of 1..15.
-				__main_spriteball.Direction = (int)double.Parse(__main_physics(((double)((SpriteLibrary.GameWindow)htControls["__main_gw"]).X - (double)__main_spriteball.X).ToString(cul), ((double)((SpriteLibrary.GameWindow)htControls["__main_gw"]).Y - (double)__main_spriteball.Y).ToString(cul)), cul);
-				__main_spriteball.Velocity = rnd.Next(int.Parse("1"), int.Parse("16"));
+				__main_spriteball.Direction = (int)double.Parse(__main_physics((((SpriteLibrary.GameWindow)htControls["__main_gw"]).X - __main_spriteball.X).ToString(cul), (((SpriteLibrary.GameWindow)htControls["__main_gw"]).Y - __main_spriteball.Y).ToString(cul)), cul);
+				__main_spriteball.Velocity = rnd.Next(1, 16);
 				return "";
 			}
 			catch (Exception ex)
@@ -931,20 +932,20 @@ private LEDs.LEDs __main_ledvibr;
 		{
 			try
 			{
-				if (__main_rbtn1.Checked.ToString(cul).ToLower(cul).ToLower(cul) == "true")
+				if (__main_rbtn1.Checked)
 				{
 					var__main_punkte = "1";
 					((SpriteLibrary.GameWindow)htControls["__main_gw"]).DrawBackgroundImage(b4pdir + var__main_dirgrafik + "\\" + "bg.jpg");
 					var__main_showsprite = "false";
-					__main_timer1.Interval = (int)double.Parse("50");
+					__main_timer1.Interval = 50;
 					var__main_spielzeit = "700";
 				}
-				else if (__main_rbtn2.Checked.ToString(cul).ToLower(cul).ToLower(cul) == "true")
+				else if (__main_rbtn2.Checked)
 				{
 					var__main_punkte = "2";
 					((SpriteLibrary.GameWindow)htControls["__main_gw"]).DrawBackgroundImage(b4pdir + var__main_dirgrafik + "\\" + "bg_Baum2.jpg");
 					var__main_showsprite = "true";
-					__main_timer1.Interval = (int)double.Parse("50");
+					__main_timer1.Interval = 50;
 					var__main_spielzeit = "700";
 				}
 				else
@@ -952,7 +953,7 @@ private LEDs.LEDs __main_ledvibr;
 					var__main_punkte = "3";
 					((SpriteLibrary.GameWindow)htControls["__main_gw"]).DrawBackgroundImage(b4pdir + var__main_dirgrafik + "\\" + "bg_Baum2.jpg");
 					var__main_showsprite = "true";
-					__main_timer1.Interval = (int)double.Parse("30");
+					__main_timer1.Interval = 30;
 					var__main_spielzeit = "1000";
 				}
 				return "";
@@ -981,17 +982,17 @@ private LEDs.LEDs __main_ledvibr;
 						// sprites at x=100 and x=140 with a 44-wide explosion give 120 - 22 = 98.
 						__main_explodesprite.X = (int)(((double)__main_spr1.X + (double)__main_spr2.X) / fixX / 2 - (double)__main_explodesprite.Width / 2);
 						__main_explodesprite.Y = (int)(((double)__main_spr1.Y + (double)__main_spr2.Y) / fixY / 2 - (double)__main_explodesprite.Height / 2);
-						__main_explodesprite.CurrentFrame = int.Parse("0");
+						__main_explodesprite.CurrentFrame = 0;
 						// LifeTimeCounter makes the explosion visible for a limited number of
 						// frames, 5 here and 8 for the large one.
-						__main_explodesprite.LifeTimeCounter = int.Parse("5");
+						__main_explodesprite.LifeTimeCounter = 5;
 						__main_speaker.playSound(__main_wav3.Value());
 						break;
 					case "2":
 						__main_explodesprite2.X = (int)(((double)__main_spr1.X + (double)__main_spr2.X) / fixX / 2 - (double)__main_explodesprite2.Width / 2);
 						__main_explodesprite2.Y = (int)(((double)__main_spr1.Y + (double)__main_spr2.Y) / fixY / 2 - (double)__main_explodesprite2.Height / 2);
-						__main_explodesprite2.CurrentFrame = int.Parse("0");
-						__main_explodesprite2.LifeTimeCounter = int.Parse("8");
+						__main_explodesprite2.CurrentFrame = 0;
+						__main_explodesprite2.LifeTimeCounter = 8;
 						__main_speaker.playSound(__main_wav4.Value());
 						break;
 				}
@@ -1010,7 +1011,7 @@ private LEDs.LEDs __main_ledvibr;
 				// A new star spawns every 50 ticks, and marked sprites are purged first so the
 				// window does not accumulate dead sprites; the modulo result is compared as text,
 				// so "0" (or an empty string, via LCompareEqual) means the tick is a multiple.
-				if (LCompareEqual(((var__main_tick == "" ? 0 : double.Parse(var__main_tick, cul)) % double.Parse("50")).ToString(cul), "0"))
+				if (LCompareEqual(((var__main_tick == "" ? 0 : double.Parse(var__main_tick, cul)) % 50).ToString(cul), "0"))
 				{
 					((SpriteLibrary.GameWindow)htControls["__main_gw"]).DeleteMarkedSprites();
 					__main_makegegner();
@@ -1018,7 +1019,7 @@ private LEDs.LEDs __main_ledvibr;
 				// The bonus sprite appears every 300 ticks, only in modes that set showsprite to
 				// "true" (normal and burst); with spielzeit 700 that gives ticks 300 and 600, with
 				// 1000 also 900.
-				if (LCompareEqual(((var__main_tick == "" ? 0 : double.Parse(var__main_tick, cul)) % double.Parse("300")).ToString(cul), "0") && LCompareEqual(var__main_showsprite, "true"))
+				if (LCompareEqual(((var__main_tick == "" ? 0 : double.Parse(var__main_tick, cul)) % 300).ToString(cul), "0") && LCompareEqual(var__main_showsprite, "true"))
 				{
 					__main_makespecial_sprite();
 				}
@@ -1053,44 +1054,44 @@ private LEDs.LEDs __main_ledvibr;
 				// Edge hits report only Sprite1. Index 0 is the explosion sprite, which is left
 				// alone.
 				__main_spr0.Value = ((SpriteLibrary.GameWindow)htControls["__main_gw"]).Sprite1;
-				if (((SpriteLibrary.GameWindow)htControls["__main_gw"]).SpriteIndex(__main_spr0.Value).ToString(cul) == "0")
+				if (((SpriteLibrary.GameWindow)htControls["__main_gw"]).SpriteIndex(__main_spr0.Value) == 0)
 				{
 					return "";
 				}
 				// Each edge code picks a random bounce range in degrees [winkel, winkel3);
 				// Random.Next excludes the upper bound. Unknown codes leave both empty, giving
 				// Next(0,0) = 0.
-				switch (((SpriteLibrary.GameWindow)htControls["__main_gw"]).Edge.ToString(cul))
+				switch (((SpriteLibrary.GameWindow)htControls["__main_gw"]).Edge)
 				{
-					case "1":
+					case 1:
 						var__main_winkel = "135";
 						var__main_winkel3 = "225";
 						break;
-					case "2":
+					case 2:
 						var__main_winkel = "180";
 						var__main_winkel3 = "270";
 						break;
-					case "3":
+					case 3:
 						var__main_winkel = "225";
 						var__main_winkel3 = "315";
 						break;
-					case "4":
+					case 4:
 						var__main_winkel = "270";
 						var__main_winkel3 = "359";
 						break;
-					case "5":
+					case 5:
 						var__main_winkel = "0";
 						var__main_winkel3 = "45";
 						break;
-					case "6":
+					case 6:
 						var__main_winkel = "0";
 						var__main_winkel3 = "90";
 						break;
-					case "7":
+					case 7:
 						var__main_winkel = "45";
 						var__main_winkel3 = "135";
 						break;
-					case "8":
+					case 8:
 						var__main_winkel = "90";
 						var__main_winkel3 = "180";
 						break;
@@ -1098,7 +1099,7 @@ private LEDs.LEDs __main_ledvibr;
 				var__main_winkel2 = (rnd.Next((int)(var__main_winkel == "" ? 0 : double.Parse(var__main_winkel, cul)), (int)(var__main_winkel3 == "" ? 0 : double.Parse(var__main_winkel3, cul)))).ToString(cul);
 				__main_spr0.Direction = (int)(var__main_winkel2 == "" ? 0 : double.Parse(var__main_winkel2, cul));
 				// The ball bouncing plays the "klong" sound, every other sprite the "Bumm" sound.
-				if (((SpriteLibrary.GameWindow)htControls["__main_gw"]).SpriteIndex(__main_spr0.Value).ToString(cul) == "1")
+				if (((SpriteLibrary.GameWindow)htControls["__main_gw"]).SpriteIndex(__main_spr0.Value) == 1)
 				{
 					__main_speaker.playSound(__main_wav2.Value());
 				}
@@ -1121,7 +1122,7 @@ private LEDs.LEDs __main_ledvibr;
 				__main_spr0.Value = ((SpriteLibrary.GameWindow)htControls["__main_gw"]).Sprite1;
 				// Only a mouse touch on the ball (index 1) stops it; other sprites ignore the
 				// mouse.
-				if (((SpriteLibrary.GameWindow)htControls["__main_gw"]).SpriteIndex(__main_spr0.Value).ToString(cul) != "1")
+				if (((SpriteLibrary.GameWindow)htControls["__main_gw"]).SpriteIndex(__main_spr0.Value) != 1)
 				{
 					return "";
 				}
