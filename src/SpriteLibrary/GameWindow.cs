@@ -187,7 +187,7 @@ namespace SpriteLibrary
         {
             get
             {
-                // Fixed value reported to callers; no code shown here reads it.
+                // Fixed value reported to callers; the library itself never reads it.
                 return 1.3;
             }
         }
